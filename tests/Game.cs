@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game as the example does, from main_menu with no saved settings, and feeds it lines.
+public abstract class Game
+{
+	protected const string TwoPlayers = "tap 640 480\ntype Alexandrina\ntap 640 630\ntap 1141 493\ntype Bob\ntap 640 630\ntap 1141 293\ntap 640 630\nwait 0.1";
+	protected const string Solo = "tap 640 610\nwait 0.1";
+	protected const string Done = "tap 1140 110";
+	protected const string Shot = "press 1216 736 0.3\nwait 0.5\ntrigger manna(Clone) \"Cue Stick\"";
+	readonly StringWriter output = new StringWriter();
+
+	protected Game(bool editor = false)
+	{
+		File.Delete(Engine.prefsFile);
+		Console.SetOut(output);
+		Host.Start(editor);
+	}
+
+	// Runs the lines and returns what they printed.
+	protected string Run(string lines)
+	{
+		int from = output.ToString().Length;
+		foreach (var line in lines.Split('\n'))
+			Host.Run(line);
+		return output.ToString().Substring(from);
+	}
+
+	protected static string Screen => string.Join("\n", Engine.screen);
+
+	protected static Vector3 At(string name) => GameObject.Find(name).transform.position;
+}
