@@ -878,8 +878,6 @@ public class Controller : MonoBehaviour
 					Time.timeScale = 0;
 				}
 				else {
-					if (mset == false)
-						rem_time = rem_time - (Time.deltaTime / 2);
 					GUI.DrawTexture (new Rect (20, 0, 1240, 90), time_bg);
 					if (GUI.Button (new Rect (600, 5, 80, 80), string.Empty, pause)) {
 						AdsManager.SharedObject().ShowAdmobInterstitial();
@@ -901,6 +899,9 @@ public class Controller : MonoBehaviour
 						GUI.Label (new Rect (50, 30, 150, 100), "Time Remaining: 0" + Mathf.FloorToInt ((rem_time / 60)) + " : 0" + Mathf.FloorToInt ((rem_time % 60))  ,timeStyle);
 					else
 						GUI.Label (new Rect (50, 30, 150, 100), "Time Remaining: 0" + Mathf.FloorToInt ((rem_time / 60)) + " : " + Mathf.FloorToInt ((rem_time % 60))  ,timeStyle);
+					// Counted down after drawing, so the clock shows 03 : 01 when placement ends.
+					if (mset == false)
+						rem_time = rem_time - (Time.deltaTime / 2);
 				}
 			}
 		}

@@ -160,22 +160,27 @@ public class main_menu : MonoBehaviour
 			if (naam1)
 			{
 				isplay = true;
+				naam1 = false;
 			}
 			if (c1)
 			{
 				naam1 = true;
+				c1 = false;
 			}
 			if (naam2)
 			{
 				c1 = true;
+				naam2 = false;
 			}
 			if (c2)
 			{
 				naam2 = true;
+				c2 = false;
 			}
-			if (Global.mode == 0)
+			if (vs)
 			{
 				c2 = true;
+				vs = false;
 			}
 		}
 	}

@@ -17,7 +17,15 @@ public abstract class Game
 	{
 		File.Delete(Engine.prefsFile);
 		Console.SetOut(output);
+		Start(editor);
+	}
+
+	// Starts the game (again, with the settings saved so far) and returns what the start printed.
+	protected string Start(bool editor = false)
+	{
+		int from = output.ToString().Length;
 		Host.Start(editor);
+		return output.ToString().Substring(from);
 	}
 
 	// Runs the lines and returns what they printed.
