@@ -129,11 +129,13 @@ public static class Host
 			if (g.GetComponent<Renderer>() is LineRenderer line)
 				shows.Add("points " + string.Join(" ", Enumerable.Range(0, line.positionCount).Select(line.GetPosition)));
 			else if (g.GetComponent<Renderer>() is Renderer renderer)
-				shows.Add($"_MainTex offset ({renderer.material.GetTextureOffset("_MainTex").x:0.###}, {renderer.material.GetTextureOffset("_MainTex").y:0.###})");
+				shows.Add($"_MainTex offset {Pair(renderer.material.GetTextureOffset("_MainTex"))} scale {Pair(renderer.material.GetTextureScale("_MainTex"))}");
 			if (shows.Count > 0)
 				Console.WriteLine($"  3d {g.name} {g.transform.position} {string.Join(", ", shows)}");
 		}
 	}
+
+	static string Pair(Vector2 v) => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###})", v.x, v.y);
 
 	static GameObject Make(string name, float x, float y, float z)
 	{

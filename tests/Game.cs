@@ -10,7 +10,6 @@ public abstract class Game
 	protected const string TwoPlayers = "tap 640 480\ntype Alexandrina\ntap 640 630\ntap 1141 493\ntype Bob\ntap 640 630\ntap 1141 293\ntap 640 630\nwait 0.1";
 	protected const string Solo = "tap 640 610\nwait 0.1";
 	protected const string Done = "tap 1140 110";
-	protected const string Shot = "press 1216 736 0.3\nwait 0.5\ntrigger manna(Clone) \"Cue Stick\"";
 	readonly StringWriter output = new StringWriter();
 
 	protected Game(bool editor = false)

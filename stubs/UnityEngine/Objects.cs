@@ -63,9 +63,9 @@ namespace UnityEngine
 
 		public string tag { get; set; } = "Untagged";
 
-		public bool activeSelf { get; private set; } = true;
+		internal bool activeSelf = true;
 
-		public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+		internal bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
 		public Transform transform => (Transform)components[0];
 
