@@ -4,7 +4,6 @@
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static class Host
 {

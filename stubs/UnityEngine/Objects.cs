@@ -21,7 +21,7 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
-		public override bool Equals(object other) => other is Object o && this == o;
+		public override bool Equals(object other) => base.Equals(other);
 
 		public override int GetHashCode() => base.GetHashCode();
 
