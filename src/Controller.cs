@@ -220,11 +220,13 @@ public class Controller : MonoBehaviour
 
 				AdsManager.SharedObject().ShowAdmobInterstitial();
 				isGamePaused = true;
+				Time.timeScale = 0;
 			}
 			else if(!isGameOver && isGamePaused) {
 				if (PlayerPrefs.GetInt ("sound") == 0)
 					audio.PlayOneShot (hit_sound);
 				isGamePaused = false;
+				Time.timeScale = 1;
 			}
 			
 		}
@@ -234,6 +236,8 @@ public class Controller : MonoBehaviour
 		if (foul && mana) {
 			if (p1win || p2win) {
 				AdsManager.SharedObject ().ShowAdmobInterstitial ();
+				foul = false;
+				mana = false;
 				isGameOver = true;
 				Time.timeScale = 0;
 			} else {
@@ -648,10 +652,10 @@ public class Controller : MonoBehaviour
 				case TouchPhase.Moved:
 					
 					mpos=touch.position;
-					hph=mpos.x;
+					hph=mpos.x/rx;
 					// Touch y counts up from the bottom of the screen, while GUI y counts down
-					// from the top.
-					hpv=750-mpos.y;
+					// from the top; both are scaled from pixels to design units.
+					hpv=750-mpos.y/ry;
 
 					break;
 

@@ -15,6 +15,7 @@ public abstract class Game
 	protected Game(bool editor = false)
 	{
 		File.Delete(Engine.prefsFile);
+		(Engine.width, Engine.height) = (1280, 800);
 		Console.SetOut(output);
 		Start(editor);
 	}

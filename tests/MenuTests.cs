@@ -94,5 +94,9 @@ public class MenuTests : Game
 		Assert.Equal("play", Application.loadedLevelName);
 		Assert.Equal(1, Global.mode);
 		Assert.Contains("label \"Place The CueBall...\"", Screen);
+
+		// Back in the menu after a solo game, Escape still steps back from the VS screen.
+		Run("key escape\ntap 275 520\nwait 0.1\n" + TwoPlayers.Substring(0, TwoPlayers.LastIndexOf("\ntap 640 630")) + "\nkey escape");
+		Assert.Contains("label \"Select Bob Country...\"", Screen);
 	}
 }

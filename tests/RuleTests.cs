@@ -102,6 +102,7 @@ public class RuleTests : Game
 		shooter = Controller.player1;
 		Assert.Contains("ad: AdMob interstitial", Run(Strike + "\ntrigger pocket manna(Clone)\nwait 0.1"));
 		Assert.Contains($"label \"{Name(!shooter)} WINS...\"", Screen);
+		Assert.DoesNotContain("ad:", Run("wait 1"));
 	}
 
 	[Fact]

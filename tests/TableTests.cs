@@ -64,6 +64,10 @@ public class TableTests : Game
 		Assert.Equal((450 - 240) / 260f, Table.bounce.bounciness, 4);
 		Run("tap 60 600\ndrag 640 400 830 590 0.5\ntap 1100 50");
 		Assert.Equal(1, Table.bounce.bounciness, 4);
+		// On a 1920x1200 screen the finger's pixels are scaled to the pad's design units.
+		(Engine.width, Engine.height) = (1920, 1200);
+		Run("tap 90 900\ndrag 960 600 1050 675 0.5");
+		Assert.Contains("texture dot (700, 400, 60, 60)", Screen);
 	}
 
 	[Fact]
@@ -113,9 +117,12 @@ public class TableTests : Game
 		Run(TwoPlayers);
 		Assert.Contains("ad: AdMob interstitial", Run("key escape"));
 		Assert.Contains("texture gamepaused", Screen);
-		Run("tap 965 520\n" + Done + "\ntap 50 160");
 		Assert.Equal(0, Time.timeScale);
 		Run("tap 965 520");
+		Assert.Equal(1, Time.timeScale);
+		Run(Done + "\ntap 50 160");
+		Assert.Equal(0, Time.timeScale);
+		Run("key escape");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("button hit_btn", Screen);
 		Run("tap 50 160\ntap 620 520\nwait 0.1");

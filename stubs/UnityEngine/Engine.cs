@@ -25,8 +25,10 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static string prefsFile = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
 		public static bool editor, quit;
+		// The device's screen in pixels.
+		public static int width = 1280, height = 800;
 
-		// The host's input for the next frame: the pointer on the canvas (top-left origin), whether a finger or
+		// The host's input for the next frame: the pointer on the screen in pixels (top-left origin), whether a finger or
 		// the mouse button is down, the touches, the GUI event, the typed text and the Escape key.
 		public static Vector2 pointer;
 		public static bool held, escape;

@@ -60,9 +60,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width => 1280;
+		public static int width => Engine.width;
 
-		public static int height => 800;
+		public static int height => Engine.height;
 	}
 
 	public static class GUI
