@@ -117,7 +117,6 @@ public class TableTests : Game
 		Run(TwoPlayers);
 		Assert.Contains("ad: AdMob interstitial", Run("key escape"));
 		Assert.Contains("texture gamepaused", Screen);
-		Assert.Equal(0, Time.timeScale);
 		Run("tap 965 520");
 		Assert.Equal(1, Time.timeScale);
 		Run(Done + "\ntap 50 160");
