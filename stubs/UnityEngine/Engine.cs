@@ -28,8 +28,8 @@ namespace UnityEngine
 		// The device's screen in pixels.
 		public static int width = 1280, height = 800;
 
-		// The host's input for the next frame: the pointer on the screen in pixels (top-left origin), whether a finger or
-		// the mouse button is down, the touches, the GUI event, the typed text and the Escape key.
+		// The host's input for the next frame: the pointer on the screen in pixels (top-left origin), whether a
+		// finger or the mouse button is down, the touches, the GUI event, the typed text and the Escape key.
 		public static Vector2 pointer;
 		public static bool held, escape;
 		public static Touch[] touches = new Touch[0];
