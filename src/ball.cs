@@ -4,7 +4,7 @@ using System.Collections;
 [System.Serializable]
 public class ball : MonoBehaviour {
 
-	private GameObject danda;
+	private GameObject cue_stick;
 
 	private GameObject ball1 = null;
 	private GameObject ball2 = null;
@@ -16,7 +16,7 @@ public class ball : MonoBehaviour {
 	private GameObject ball8 = null;
 	private GameObject ball9 = null;
 
-	private bool tch = false;
+	private bool touched = false;
 
 	[System.NonSerialized]
 	public static bool stop = false;
@@ -136,23 +136,23 @@ public class ball : MonoBehaviour {
 				ball9.rigidbody.angularVelocity = Vector3.zero;
 			}
 			// No contact with any numbered ball this shot is a foul, flagged only in mode 0.
-			if(!tch)
+			if(!touched)
 			{
 				if(Global.mode == 0)
 					Controller.foul = true;
-				tch=false;
+				touched=false;
 				print ("NOT TOUCHEDDDD");
 			}			
 			else
-				tch=false;
+				touched=false;
 			// Resolving the shot is deferred so the table is visible for 1.5 seconds first.
-			StartCoroutine(chupo());	
+			StartCoroutine(resolve_shot());	
 				
 			
 		}
 	}
 	
-	 public virtual IEnumerator chupo()
+	 public virtual IEnumerator resolve_shot()
 	  {
 	    yield return  new WaitForSeconds(1.5f);
 		
@@ -186,14 +186,14 @@ public class ball : MonoBehaviour {
 			 {
 			 // Only the first contact of a shot counts: hitting ball_9 first while Controller.p9
 			 // is false is a foul in mode 0.
-			 if(!tch && collision.gameObject.name == "ball_9" && !Controller.p9)
+			 if(!touched && collision.gameObject.name == "ball_9" && !Controller.p9)
 			 {
 					if(Global.mode == 0)
 				 		Controller.foul = true;
 					print("WRONG BALL"); 
 			 }
 			 // Marks that some ball was touched; reset when the shot settles.
-			 tch = true;
+			 touched = true;
 		 }
 	}
 	
@@ -207,7 +207,7 @@ public class ball : MonoBehaviour {
 		
 		if(collision.gameObject.name == "Cue Stick")
 		{
-		   danda = GameObject.Find("Cue Stick");
+		   cue_stick = GameObject.Find("Cue Stick");
 	  	
 		 	if(PlayerPrefs.GetInt("sound") == 0)
 				audio.PlayOneShot(b2s);  
@@ -216,10 +216,10 @@ public class ball : MonoBehaviour {
 	       else
 	   		   rigidbody.AddForce( Controller.dir.x * Controller.variable*Controller.clevel2 * 1.5f ,0,Controller.dir.z  * Controller.variable* Controller.clevel2 * 1.5f);
 	       
-		   danda.rigidbody.velocity = Vector3.zero;
-		   danda.rigidbody.angularVelocity = Vector3.zero;
+		   cue_stick.rigidbody.velocity = Vector3.zero;
+		   cue_stick.rigidbody.angularVelocity = Vector3.zero;
 		   // The stick is stopped and hidden so it cannot re-enter the trigger and strike again.
-		   danda.SetActive(false);
+		   cue_stick.SetActive(false);
 		   // The wait lets the ball gain speed before the settle check starts; arming it at once
 		   // would end the shot immediately.
 		   yield return new WaitForSeconds(0.5f);
