@@ -8,15 +8,14 @@ public class restrict : MonoBehaviour
 
 	public AudioClip side;
 
-	private bool umar;
+	private bool b2b_muted;
 
 	public virtual void FixedUpdate()
 	{
 		// Keeps the height between 10 and 20.3 every physics step, so a ball at y = 25 is put back
 		// to 20.3.
-		float y = Mathf.Clamp(transform.position.y, 10f, 20.3f);
 		Vector3 position = transform.position;
-		position.y = y;
+		position.y = Mathf.Clamp(position.y, 10f, 20.3f);
 		transform.position = position;
 	}
 
@@ -26,32 +25,28 @@ public class restrict : MonoBehaviour
 		{
 			// Only x and z are cut to a fifth, so vertical velocity is kept; a horizontal speed of
 			// (10, 0, 5) becomes (2, 0, 1).
-			float x = GetComponent<Rigidbody>().velocity.x / 5f;
 			Vector3 velocity = GetComponent<Rigidbody>().velocity;
-			velocity.x = x;
-			GetComponent<Rigidbody>().velocity = velocity;
-			float z = GetComponent<Rigidbody>().velocity.z / 5f;
-			velocity = GetComponent<Rigidbody>().velocity;
-			velocity.z = z;
+			velocity.x /= 5f;
+			velocity.z /= 5f;
 			GetComponent<Rigidbody>().velocity = velocity;
 		}
 		else if (collision.gameObject.name == "b6" && PlayerPrefs.GetInt("sound") == 0)
 		{
 			GetComponent<AudioSource>().PlayOneShot(side);
 		}
-		else if ((collision.gameObject.name == "ball_1" || collision.gameObject.name == "ball_2" || collision.gameObject.name == "ball_3" || collision.gameObject.name == "ball_4" || collision.gameObject.name == "ball_5" || collision.gameObject.name == "ball_6" || collision.gameObject.name == "ball_7" || collision.gameObject.name == "ball_8" || collision.gameObject.name == "ball_9" || collision.gameObject.name == "ball_10" || collision.gameObject.name == "ball_11" || collision.gameObject.name == "ball_12" || collision.gameObject.name == "ball_13" || collision.gameObject.name == "ball_14" || collision.gameObject.name == "ball_15" || collision.gameObject.name == "manna(Clone)") && PlayerPrefs.GetInt("sound") == 0 && !Controller.mset && !umar)
+		else if ((collision.gameObject.name == "ball_1" || collision.gameObject.name == "ball_2" || collision.gameObject.name == "ball_3" || collision.gameObject.name == "ball_4" || collision.gameObject.name == "ball_5" || collision.gameObject.name == "ball_6" || collision.gameObject.name == "ball_7" || collision.gameObject.name == "ball_8" || collision.gameObject.name == "ball_9" || collision.gameObject.name == "ball_10" || collision.gameObject.name == "ball_11" || collision.gameObject.name == "ball_12" || collision.gameObject.name == "ball_13" || collision.gameObject.name == "ball_14" || collision.gameObject.name == "ball_15" || collision.gameObject.name == "manna(Clone)") && PlayerPrefs.GetInt("sound") == 0 && !Controller.mset && !b2b_muted)
 		{
-			// umar blocks further ball-contact sounds until fal clears it one second later, so a
-			// burst of collisions plays the clip once.
-			umar = true;
+			// b2b_muted blocks further ball-contact sounds until unmute_b2b clears it one second
+			// later, so a burst of collisions plays the clip once.
+			b2b_muted = true;
 			GetComponent<AudioSource>().PlayOneShot(b2b);
-			Invoke("fal", 1f);
+			Invoke("unmute_b2b", 1f);
 		}
 	}
 
-	private void fal()
+	private void unmute_b2b()
 	{
-		umar = false;
+		b2b_muted = false;
 	}
 
 	public virtual void Main()
