@@ -9,10 +9,6 @@ public class packat : MonoBehaviour
 {
 	public AudioClip poot;
 
-	public packat()
-	{
-	}
-
 	public virtual void OnTriggerEnter(Collider collision)
 	{
 		if (collision.gameObject.name == "ball_1" || collision.gameObject.name == "ball_2" || collision.gameObject.name == "ball_3" || collision.gameObject.name == "ball_4" || collision.gameObject.name == "ball_5" || collision.gameObject.name == "ball_6" || collision.gameObject.name == "ball_7" || collision.gameObject.name == "ball_8" || collision.gameObject.name == "ball_9" || collision.gameObject.name == "manna(Clone)")
