@@ -12,7 +12,7 @@ public class main_menu : MonoBehaviour
 
 	private float native_height;
 
-	private float mango_vs;
+	private float vs_time;
 
 	private bool isplay;
 
@@ -54,11 +54,11 @@ public class main_menu : MonoBehaviour
 
 	public GUIStyle wal;
 
-	private bool naam1;
+	private bool isname1;
 
 	private bool c1;
 
-	private bool naam2;
+	private bool isname2;
 
 	private bool c2;
 
@@ -157,24 +157,24 @@ public class main_menu : MonoBehaviour
 				ishelp = false;
 				isplay = true;
 			}
-			if (naam1)
+			if (isname1)
 			{
 				isplay = true;
-				naam1 = false;
+				isname1 = false;
 			}
 			if (c1)
 			{
-				naam1 = true;
+				isname1 = true;
 				c1 = false;
 			}
-			if (naam2)
+			if (isname2)
 			{
 				c1 = true;
-				naam2 = false;
+				isname2 = false;
 			}
 			if (c2)
 			{
-				naam2 = true;
+				isname2 = true;
 				c2 = false;
 			}
 			if (vs)
@@ -261,7 +261,7 @@ public class main_menu : MonoBehaviour
 				{
 					audio.PlayOneShot(click_sound);
 				}
-				naam1 = true;
+				isname1 = true;
 				isplay = false;
 			}
 			// Starts mode 1 directly, skipping name and country entry.
@@ -310,7 +310,7 @@ public class main_menu : MonoBehaviour
 				Application.Quit();
 			}
 		}
-		else if (naam1)
+		else if (isname1)
 		{
 			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
 			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
@@ -331,7 +331,7 @@ public class main_menu : MonoBehaviour
 				}
 				PlayerPrefs.SetString("p1n", Global.name1);
 				c1 = true;
-				naam1 = false;
+				isname1 = false;
 			}
 		}
 		else if (c1)
@@ -343,65 +343,65 @@ public class main_menu : MonoBehaviour
 				// Indices follow the alphabetical order of the style fields (aus 0 to wal 9), not
 				// the button layout, and index flags, which needs all 10 textures.
 				Global.p1 = 0;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(285f, 220f, 212f, 146f), string.Empty, eng))
 			{
 				Global.p1 = 4;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(535f, 220f, 212f, 146f), string.Empty, chi))
 			{
 				Global.p1 = 3;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(785f, 220f, 212f, 146f), string.Empty, sco))
 			{
 				Global.p1 = 7;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(1035f, 220f, 212f, 146f), string.Empty, wal))
 			{
 				Global.p1 = 9;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(35f, 420f, 212f, 146f), string.Empty, bel))
 			{
 				Global.p1 = 1;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(285f, 420f, 212f, 146f), string.Empty, thi))
 			{
 				Global.p1 = 8;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(535f, 420f, 212f, 146f), string.Empty, ire))
 			{
 				Global.p1 = 6;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(785f, 420f, 212f, 146f), string.Empty, ger))
 			{
 				Global.p1 = 5;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 			if (GUI.Button(new Rect(1035f, 420f, 212f, 146f), string.Empty, bra))
 			{
 				Global.p1 = 2;
-				naam2 = true;
+				isname2 = true;
 				c1 = false;
 			}
 		}
-		else if (naam2)
+		else if (isname2)
 		{
 			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
 			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
@@ -418,7 +418,7 @@ public class main_menu : MonoBehaviour
 				}
 				PlayerPrefs.SetString("p2n", Global.name2);
 				c2 = true;
-				naam2 = false;
+				isname2 = false;
 			}
 		}
 		else if (c2)
@@ -490,13 +490,13 @@ public class main_menu : MonoBehaviour
 		{
 			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
 			// Lerp clamps its factor to 0..1, so the slide-in finishes after one second and then
-			// holds; mango_vs is never reset here.
-			mango_vs += Time.deltaTime;
-			GUI.DrawTexture(new Rect(590f, Mathf.Lerp(-100f, 350f, mango_vs), 100f, 100f), vs_tex);
-			GUI.DrawTexture(new Rect(Mathf.Lerp(-400f, 140f, mango_vs), 250f, 400f, 278f), flags[Global.p1]);
-			GUI.DrawTexture(new Rect(Mathf.Lerp(1680f, 740f, mango_vs), 250f, 400f, 278f), flags[Global.p2]);
-			GUI.Label(new Rect(Mathf.Lerp(-400f, 140f, mango_vs), 550f, 400f, 100f), Global.name1, labelStyle);
-			GUI.Label(new Rect(Mathf.Lerp(1680f, 740f, mango_vs), 550f, 400f, 100f), Global.name2, labelStyle);
+			// holds; vs_time is never reset here.
+			vs_time += Time.deltaTime;
+			GUI.DrawTexture(new Rect(590f, Mathf.Lerp(-100f, 350f, vs_time), 100f, 100f), vs_tex);
+			GUI.DrawTexture(new Rect(Mathf.Lerp(-400f, 140f, vs_time), 250f, 400f, 278f), flags[Global.p1]);
+			GUI.DrawTexture(new Rect(Mathf.Lerp(1680f, 740f, vs_time), 250f, 400f, 278f), flags[Global.p2]);
+			GUI.Label(new Rect(Mathf.Lerp(-400f, 140f, vs_time), 550f, 400f, 100f), Global.name1, labelStyle);
+			GUI.Label(new Rect(Mathf.Lerp(1680f, 740f, vs_time), 550f, 400f, 100f), Global.name2, labelStyle);
 			if (GUI.Button(new Rect(515f, 580f, 250f, 100f), string.Empty, next))
 			{
 				if (PlayerPrefs.GetInt("sound") == 0)
