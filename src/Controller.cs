@@ -30,11 +30,11 @@ public class Controller : MonoBehaviour
 	//All the parameters needed for the pool bar
 	private float native_width = 1280;
 	private float native_height = 800;
-	private float mango = 0;
-	public static float variable;
+	private float charge_time = 0;
+	public static float power;
 	private float stime;
 	private float svalue;
-	private float amb;
+	private float turn_time;
 
 
 	public static float rem_time;
@@ -61,15 +61,15 @@ public class Controller : MonoBehaviour
 	public static bool again = false;
 	public static bool isGameOver = false;
 	bool isGamePaused = false;
-	bool atom;
+	bool hit_released;
 	bool shot = false;
-	bool khed = false;
-	bool lleft,rrite,mycam;
+	bool shooting = false;
+	bool can_lower,can_raise,top_view;
 	public static bool fs = false;
 	public static bool p1win = false;
 	public static bool p2win = false;
 	bool fmanna = false;
-	bool ywyl = false;
+	bool you_win = false;
 	bool cue_point = false;
 	public static bool splash;
 
@@ -167,10 +167,10 @@ public class Controller : MonoBehaviour
 		manna_set ();
 		top_cam.SetActive (true);
 		danda.SetActive (false);
-		khed = false;
-		atom = true;
-		lleft = true;
-		rrite = true;
+		shooting = false;
+		hit_released = true;
+		can_lower = true;
+		can_raise = true;
 		fs = false;
 		foul = false;
 		next = false;
@@ -294,14 +294,14 @@ public class Controller : MonoBehaviour
 
 		if (Application.isEditor) {
 			// Editor-only mouse aiming. Holding the button turns the view at up to 1 degree per
-			// frame, ramped in by amb.
-			if (Input.GetMouseButton (0) && atom == true && khed == false && mset == false && cue_point == false) {
-				amb = amb + Time.deltaTime;
-				transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, -1, amb));
-				danda.transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, -1, amb));
+			// frame, ramped in by turn_time.
+			if (Input.GetMouseButton (0) && hit_released == true && shooting == false && mset == false && cue_point == false) {
+				turn_time = turn_time + Time.deltaTime;
+				transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, -1, turn_time));
+				danda.transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, -1, turn_time));
 			}
 			else {
-				amb=0;
+				turn_time=0;
 			}
 
 		}
@@ -309,15 +309,15 @@ public class Controller : MonoBehaviour
 			// The camera height is kept between 23 and 40. Drags move it in 0.2 unit steps only
 			// when the finger moves more than 3 pixels vertically.
 			if(transform.position.y >= 40)
-				rrite = false;
-			else rrite = true;
+				can_raise = false;
+			else can_raise = true;
 			if(transform.position.y <= 23)
-				lleft = false;
-			else lleft = true;
+				can_lower = false;
+			else can_lower = true;
 
-			// Aiming is blocked while the power is charging (atom false), during a shot (khed),
-			// during placement (mset) or in spin selection (cue_point).
-			if (Input.touchCount > 0 && atom == true && khed == false && mset == false && cue_point == false) {
+			// Aiming is blocked while the power is charging (hit_released false), during a shot
+			// (shooting), during placement (mset) or in spin selection (cue_point).
+			if (Input.touchCount > 0 && hit_released == true && shooting == false && mset == false && cue_point == false) {
 
 				Touch touch = Input.GetTouch (0);
 				TouchPhase phase = Input.GetTouch (0).phase;
@@ -332,29 +332,29 @@ public class Controller : MonoBehaviour
 					
 					if(mset == false) {
 
-						if(mycam ==true) {
-							amb = amb + Time.deltaTime;
+						if(top_view ==true) {
+							turn_time = turn_time + Time.deltaTime;
 							// In top view the horizontal and vertical drag deltas are summed, so
 							// either direction turns the aim.
-							transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, touch.deltaPosition.y+touch.deltaPosition.x, amb));
-							danda.transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, touch.deltaPosition.y+touch.deltaPosition.x, amb));
+							transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, touch.deltaPosition.y+touch.deltaPosition.x, turn_time));
+							danda.transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, touch.deltaPosition.y+touch.deltaPosition.x, turn_time));
 						}
 						else {
 
-							if (touch.deltaPosition.y > 3 && rrite) {
+							if (touch.deltaPosition.y > 3 && can_raise) {
 								transform.position = new Vector3 (transform.position.x, transform.position.y + 0.2f,
 		                    transform.position.z);
 							}
-							else if (touch.deltaPosition.y < -3 && lleft) {
+							else if (touch.deltaPosition.y < -3 && can_lower) {
 								transform.position = new Vector3 (transform.position.x, transform.position.y - 0.2f,
 		                    transform.position.z);
 							}
-							amb = amb + Time.deltaTime;
+							turn_time = turn_time + Time.deltaTime;
 							// force is measured from where the touch began, so a longer drag turns
-							// faster. Lerp clamps amb at 1, which makes the turn rate ramp up over
-							// the first second and then hold.
-							transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, force.x / 20, amb));
-							danda.transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, force.x / 20, amb));
+							// faster. Lerp clamps turn_time at 1, which makes the turn rate ramp up
+							// over the first second and then hold.
+							transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, force.x / 20, turn_time));
+							danda.transform.RotateAround (ball_main.transform.position, Vector3.up, Mathf.Lerp (0, force.x / 20, turn_time));
 						}
 
 
@@ -363,14 +363,14 @@ public class Controller : MonoBehaviour
 					break;
 
 				case TouchPhase.Ended:
-					amb=0;
+					turn_time=0;
 
 					break;
 				}
 			}
 		}
 
-		if (khed==false && mset==false ) {
+		if (shooting==false && mset==false ) {
 			//Ray Casting to cast the ray in forward Direction
 			fwd.x=Camera.main.transform.TransformDirection (Vector3.forward).x;
 			fwd.z=Camera.main.transform.TransformDirection (Vector3.forward).z;
@@ -441,12 +441,12 @@ public class Controller : MonoBehaviour
 		// The cue is pulled back with -400 times the power and then driven forward with 1000 times
 		// the power 0.4 s later. The y force is 0, so the push stays horizontal.
 		dir=Camera.main.transform.forward;
-		// khed hides the laser and the power controls and blocks aiming until regen clears it.
-		khed = true;
+		// shooting hides the laser and the power controls and blocks aiming until regen clears it.
+		shooting = true;
 		cammove ();
-		danda.rigidbody.AddForce (dir.x * -400 * variable, 0, dir.z * -400 * variable);
+		danda.rigidbody.AddForce (dir.x * -400 * power, 0, dir.z * -400 * power);
 		yield return new WaitForSeconds (0.4f);
-		danda.rigidbody.AddForce (dir.x * 1000 * variable, 0, dir.z * 1000 * variable);
+		danda.rigidbody.AddForce (dir.x * 1000 * power, 0, dir.z * 1000 * power);
 		if (player1) {
 		// The level drops one step per shot and stays at 2800 once reached.
 		if(clevel1 == 3500) clevel1 = 3250;
@@ -472,11 +472,11 @@ public class Controller : MonoBehaviour
 		transform.position = new Vector3 (ball_main.transform.position.x+25,30,ball_main.transform.position.z);
 		danda.transform.position = new Vector3 (ball_main.transform.position.x+17,(float)20.8,ball_main.transform.position.z);
 		danda.SetActive (true);
-		if (mycam)
+		if (top_view)
 			top_cam.SetActive (true);
 		else
 			top_cam.SetActive (false);
-		khed = false;
+		shooting = false;
 		bounce.bounciness = 0.5f;
 		mpos = new Vector2 (140, native_height - (170+260));
 	}
@@ -546,7 +546,7 @@ public class Controller : MonoBehaviour
 				}
 			}
 			else if(Global.mode == 1) {
-				if(ywyl == true)
+				if(you_win == true)
 					GUI.Label(new Rect (0, 340, 1280, 100), "YOU WIN...", newStyle);
 				else
 					GUI.Label(new Rect (0, 340, 1280, 100), "TIME OVER...", newStyle);
@@ -679,58 +679,58 @@ public class Controller : MonoBehaviour
 		// Displays the other scene when not in manna set 
 		else {
 
-			if(!khed && !cue_point) {
+			if(!shooting && !cue_point) {
 				GUI.DrawTexture(new Rect(1200,175,63,450),pb_bg);
 				//To increase the power of the hit by number of touches
 				if(GUI.RepeatButton(new Rect(native_width-128,native_height-128,128,128),string.Empty,hit_btn))
 				{
-					atom = false;
+					hit_released = false;
 					
 					// The parity of inc_dec sets the charge direction, so holding the button
 					// swings power 0 up to 5 and back down.
 					if(inc_dec%2 == 0) { 	
-						mango+=Time.deltaTime ;
-						// Lerp clamps its t argument, so once mango reaches 1 the result is
+						charge_time+=Time.deltaTime ;
+						// Lerp clamps its t argument, so once charge_time reaches 1 the result is
 						// exactly 5 or 0 and the equality tests below can hit.
-						variable=Mathf.Lerp(0f,5f,mango);
-						if(variable==5){
-							mango=0;
+						power=Mathf.Lerp(0f,5f,charge_time);
+						if(power==5){
+							charge_time=0;
 							inc_dec+=1;
 						}
 					}
 
 					else{
-						mango+=Time.deltaTime;
-						variable=Mathf.Lerp(5f,0f,mango);
-						if(variable==0){
-							mango=0;
+						charge_time+=Time.deltaTime;
+						power=Mathf.Lerp(5f,0f,charge_time);
+						if(power==0){
+							charge_time=0;
 							inc_dec+=1;
 						}
 					}
 					// A negative height draws upward from y 605. Full power (5) gives 410 pixels,
 					// which fits inside the 450 pixel background.
-					GUI.DrawTexture(new Rect(1205,605,55,-82*variable),pb);
+					GUI.DrawTexture(new Rect(1205,605,55,-82*power),pb);
 				}
 				//Free the hit btn to hit ball after hitting power
-				else if(Event.current.type.Equals(EventType.Repaint)&& atom == false) {
-					atom = true;
-					mango=0;
+				else if(Event.current.type.Equals(EventType.Repaint)&& hit_released == false) {
+					hit_released = true;
+					charge_time=0;
 					inc_dec=0;
 					stime=0;
 					dir=Camera.main.transform.forward;
-					// khed guards against starting a second shot coroutine before regen runs.
-					if(khed == false) StartCoroutine (action ());
+					// shooting guards against starting a second shot coroutine before regen runs.
+					if(shooting == false) StartCoroutine (action ());
 				}
-				if(mycam) {
+				if(top_view) {
 					if (GUI.Button (new Rect(10,420,121,121), string.Empty, camu_t)) {
 						top_cam.SetActive (false);
-						mycam = false;
+						top_view = false;
 					}
 				}
 				else{
 					if (GUI.Button (new Rect(10,420,121,121), string.Empty, camu_3d)) {
 						top_cam.SetActive (true);
-						mycam = true;
+						top_view = true;
 					}
 				}
 				if (GUI.Button (new Rect(10,550,100,100), string.Empty, point)) {
@@ -876,7 +876,7 @@ public class Controller : MonoBehaviour
 			}
 			else if(Global.mode == 1) {
 				if( rem_time <=1) {
-					ywyl = false;
+					you_win = false;
 					AdsManager.SharedObject().ShowAdmobInterstitial();
 					isGameOver = true;
 					Time.timeScale = 0;
@@ -891,7 +891,7 @@ public class Controller : MonoBehaviour
 					nobs = balluu.transform.childCount;
 					// The solo game is won when balluu has no children left.
 					if(nobs == 0){
-						ywyl = true;
+						you_win = true;
 						AdsManager.SharedObject().ShowAdmobInterstitial();
 						isGameOver = true;
 						Time.timeScale = 0;

@@ -212,9 +212,9 @@ public class ball : MonoBehaviour {
 		 	if(PlayerPrefs.GetInt("sound") == 0)
 				audio.PlayOneShot(b2s);  
 	       // Force uses the strength level of whichever player is shooting, scaled by 1.5.
-	       if(Controller.player1)rigidbody.AddForce( Controller.dir.x * Controller.variable*Controller.clevel1 * 1.5f ,0,Controller.dir.z  * Controller.variable* Controller.clevel1 * 1.5f);
+	       if(Controller.player1)rigidbody.AddForce( Controller.dir.x * Controller.power*Controller.clevel1 * 1.5f ,0,Controller.dir.z  * Controller.power* Controller.clevel1 * 1.5f);
 	       else
-	   		   rigidbody.AddForce( Controller.dir.x * Controller.variable*Controller.clevel2 * 1.5f ,0,Controller.dir.z  * Controller.variable* Controller.clevel2 * 1.5f);
+	   		   rigidbody.AddForce( Controller.dir.x * Controller.power*Controller.clevel2 * 1.5f ,0,Controller.dir.z  * Controller.power* Controller.clevel2 * 1.5f);
 	       
 		   cue_stick.rigidbody.velocity = Vector3.zero;
 		   cue_stick.rigidbody.angularVelocity = Vector3.zero;

@@ -76,14 +76,14 @@ public class TableTests : Game
 		Run(TwoPlayers + "\n" + Done);
 		bool first = Controller.player1;
 		Run("press 1216 736 0.3");
-		Assert.InRange(Controller.variable, 3.2f, 3.4f);
+		Assert.InRange(Controller.power, 3.2f, 3.4f);
 		Assert.True(GameObject.Find("Cue Stick").rigidbody.velocity.x > 0);
 		Run("wait 0.5");
 		Assert.True(GameObject.Find("Cue Stick").rigidbody.velocity.x < 0);
 		Assert.Equal(3250, first ? Controller.clevel1 : Controller.clevel2);
 		Assert.Equal(3500, first ? Controller.clevel2 : Controller.clevel1);
 		Assert.Contains("sound: b2s", Run("trigger manna(Clone) \"Cue Stick\""));
-		float expected = Controller.dir.x * Controller.variable * 3250 * 1.5f * 0.02f;
+		float expected = Controller.dir.x * Controller.power * 3250 * 1.5f * 0.02f;
 		Assert.Equal(expected, GameObject.Find("manna(Clone)").rigidbody.velocity.x, 2);
 		Assert.True(expected < -200);
 		Assert.Null(GameObject.Find("Cue Stick"));
@@ -93,7 +93,7 @@ public class TableTests : Game
 	public void G4_the_power_swings_back_down_after_5()
 	{
 		Run(TwoPlayers + "\n" + Done + "\npress 1216 736 0.9");
-		Assert.InRange(Controller.variable, 0.5f, 0.9f);
+		Assert.InRange(Controller.power, 0.5f, 0.9f);
 	}
 
 	// Each shot pots a ball, so the same player shoots again with a level one step lower.
