@@ -133,9 +133,6 @@ public class Controller : MonoBehaviour
 
 		name1 = Global.name1;
 		name2 = Global.name2;
-
-		name1 = Global.name1;
-		name2 = Global.name2;
 		bounce.bounciness = 0.5f;
 		// Default spin dot position: (140, 800 - 430) = (140, 370).
 		mpos = new Vector2 (140, native_height - (170+260));
@@ -146,7 +143,7 @@ public class Controller : MonoBehaviour
 		transform.eulerAngles = new Vector3 (15, 270, 0);
 		danda.transform.eulerAngles = new Vector3 (358, 90, 0);
 		transform.position = new Vector3 (ball_main.transform.position.x+25,30,ball_main.transform.position.z);
-		danda.transform.position = new Vector3 (ball_main.transform.position.x+17,(float)20.8,ball_main.transform.position.z);
+		danda.transform.position = new Vector3 (ball_main.transform.position.x+17,20.8f,ball_main.transform.position.z);
 		ball1=GameObject.Find("ball_1");
 		ball2=GameObject.Find("ball_2");
 		ball3=GameObject.Find("ball_3");
@@ -320,8 +317,7 @@ public class Controller : MonoBehaviour
 			if (Input.touchCount > 0 && hit_released == true && shooting == false && mset == false && cue_point == false) {
 
 				Touch touch = Input.GetTouch (0);
-				TouchPhase phase = Input.GetTouch (0).phase;
-				switch (phase) {
+				switch (touch.phase) {
 				case TouchPhase.Began:
 					startPos = touch.position;
 					break;
@@ -470,7 +466,7 @@ public class Controller : MonoBehaviour
 		transform.eulerAngles = new Vector3 (15, 270, 0);
 		danda.transform.eulerAngles = new Vector3 (358, 90, 0);
 		transform.position = new Vector3 (ball_main.transform.position.x+25,30,ball_main.transform.position.z);
-		danda.transform.position = new Vector3 (ball_main.transform.position.x+17,(float)20.8,ball_main.transform.position.z);
+		danda.transform.position = new Vector3 (ball_main.transform.position.x+17,20.8f,ball_main.transform.position.z);
 		danda.SetActive (true);
 		if (top_view)
 			top_cam.SetActive (true);
@@ -646,8 +642,7 @@ public class Controller : MonoBehaviour
 			// The dot moves only while the pad is held and a touch is moving.
 			if (GUI.RepeatButton (new Rect(native_width/2-200,native_height/2-200,400,400), string.Empty, cueball) && Input.touchCount > 0) {
 				Touch touch=Input.GetTouch(0);
-				TouchPhase phase = Input.GetTouch (0).phase;
-				switch (phase) {
+				switch (touch.phase) {
 
 				case TouchPhase.Moved:
 					
