@@ -638,7 +638,7 @@ public class Controller : MonoBehaviour
 		}
 
 		else if(cue_point == true) {
-			GUI.DrawTexture (new Rect (0, 0, 1280, 800), dark);
+			GUI.DrawTexture (new Rect (0, 0, native_width, native_height), dark);
 			// The dot moves only while the pad is held and a touch is moving.
 			if (GUI.RepeatButton (new Rect(native_width/2-200,native_height/2-200,400,400), string.Empty, cueball) && Input.touchCount > 0) {
 				Touch touch=Input.GetTouch(0);

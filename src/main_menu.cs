@@ -196,7 +196,7 @@ public class main_menu : MonoBehaviour
 		// flags are set.
 		if (isplay)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			GUI.DrawTexture(new Rect(300f, 40f, 680f, 308f), title);
 			if (PlayerPrefs.GetInt("music") == 0)
 			{
@@ -277,7 +277,7 @@ public class main_menu : MonoBehaviour
 		}
 		else if (ishelp)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			GUI.DrawTexture(new Rect(40f, 0f, 1200f, 700f), help_bg);
 			if (GUI.Button(new Rect(1180f, 10f, 85f, 85f), string.Empty, close))
 			{
@@ -292,7 +292,7 @@ public class main_menu : MonoBehaviour
 		}
 		else if (isquit)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			// Centres the dialog with the texture's own size, e.g. a 600-wide texture starts at x
 			// = 340.
 			GUI.DrawTexture(new Rect(native_width / 2 - quit_bg.width / 2, native_height / 2 - quit_bg.height / 2, quit_bg.width, quit_bg.height), quit_bg);
@@ -312,8 +312,8 @@ public class main_menu : MonoBehaviour
 		}
 		else if (isname1)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			Global.name1 = GUI.TextField(new Rect(190f, 300f, 900f, 200f), Global.name1, tbox1);
 			// The name length is checked before GUI.Button, so Next is not drawn or clickable
 			// until the name has at least 3 characters.
@@ -336,7 +336,7 @@ public class main_menu : MonoBehaviour
 		}
 		else if (c1)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			GUI.Label(new Rect(0f, 100f, 1280f, 100f), "Select " + Global.name1 + " Country...", labelStyle);
 			if (GUI.Button(new Rect(35f, 220f, 212f, 146f), string.Empty, aus))
 			{
@@ -403,8 +403,8 @@ public class main_menu : MonoBehaviour
 		}
 		else if (isname2)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			Global.name2 = GUI.TextField(new Rect(190f, 300f, 900f, 200f), Global.name2, tbox2);
 			if (Global.name2.Length > 2 && GUI.Button(new Rect(515f, 580f, 250f, 100f), string.Empty, next))
 			{
@@ -423,7 +423,7 @@ public class main_menu : MonoBehaviour
 		}
 		else if (c2)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			GUI.Label(new Rect(0f, 100f, 1280f, 100f), "Select " + Global.name2 + " Country...", labelStyle);
 			if (GUI.Button(new Rect(35f, 220f, 212f, 146f), string.Empty, aus))
 			{
@@ -488,7 +488,7 @@ public class main_menu : MonoBehaviour
 		}
 		else if (vs)
 		{
-			GUI.DrawTexture(new Rect(0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture(new Rect(0f, 0f, native_width, native_height), bg);
 			// Lerp clamps its factor to 0..1, so the slide-in finishes after one second and then
 			// holds; vs_time is never reset here.
 			vs_time += Time.deltaTime;
