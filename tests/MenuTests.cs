@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs M1 to M6: the scene main_menu and its script main_menu.
+// The scene main_menu and its script main_menu.
 public class MenuTests : Game
 {
 	[Fact]
-	public void M1_music_and_sound_switch_and_are_kept_for_the_next_start()
+	public void Music_and_sound_switch_and_are_kept_for_the_next_start()
 	{
 		Assert.Contains("music: stopped", Run("tap 42 632"));
 		Assert.Equal(1, PlayerPrefs.GetInt("music"));
@@ -24,7 +24,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M2_help_opens_and_closes_by_its_button_and_by_escape()
+	public void Help_opens_and_closes_by_its_button_and_by_escape()
 	{
 		Run("tap 42 532");
 		Assert.Contains("texture help_bg", Screen);
@@ -36,7 +36,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M3_escape_asks_to_quit_no_returns_and_yes_ends_the_game()
+	public void Escape_asks_to_quit_no_returns_and_yes_ends_the_game()
 	{
 		Run("key escape");
 		Assert.Contains("texture quit_bg", Screen);
@@ -47,14 +47,14 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M4_rate_shares_the_store_link_and_more_games_opens_the_store()
+	public void Rate_shares_the_store_link_and_more_games_opens_the_store()
 	{
 		Assert.Contains("share: King of 8 ball pool https://play.google.com/store/apps/details?id=com.example.billiards", Run("tap 42 332"));
 		Assert.Contains("open url: https://play.google.com/store/search?q=examplemaker&c=apps", Run("tap 1175 675"));
 	}
 
 	[Fact]
-	public void M5_two_player_setup_saves_names_and_flags_and_starts_the_table_in_mode_0()
+	public void Two_player_setup_saves_names_and_flags_and_starts_the_table_in_mode_0()
 	{
 		Run("tap 640 480\ntype Al");
 		Assert.DoesNotContain("button next", Screen);
@@ -79,7 +79,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M5_escape_back_to_the_main_screen_leaves_no_name_screen_behind()
+	public void Escape_back_to_the_main_screen_leaves_no_name_screen_behind()
 	{
 		Run("tap 640 480\ntype Alexandrina\ntap 640 630\nkey escape\nkey escape");
 		Assert.Contains("button tp", Screen);
@@ -88,7 +88,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void M6_solo_starts_the_table_in_mode_1_without_names()
+	public void Solo_starts_the_table_in_mode_1_without_names()
 	{
 		Run(Solo);
 		Assert.Equal("play", Application.loadedLevelName);

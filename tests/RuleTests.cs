@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs G6, G7, G9 and G11 to G14, and the rule branches of ball (fouls) and packat (wins and losses).
+// The rules of the table (turns, pots, game over, the solo clock, the cushions, the audience, the
+// sprite) and the rule branches of ball (fouls) and packat (wins and losses).
 public class RuleTests : Game
 {
 	const string Strike = "press 1216 736 0.3\nwait 0.5\ntrigger manna(Clone) \"Cue Stick\"";
@@ -14,7 +15,7 @@ public class RuleTests : Game
 	static Vector3 Speed(string name) => GameObject.Find(name).rigidbody.velocity;
 
 	[Fact]
-	public void G6_the_shot_settles_when_every_ball_is_slow_then_the_turn_passes_or_stays_after_a_pot()
+	public void The_shot_settles_when_every_ball_is_slow_then_the_turn_passes_or_stays_after_a_pot()
 	{
 		Run(TwoPlayers + "\n" + Done);
 		bool first = Controller.player1;
@@ -53,7 +54,7 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void G7_a_potted_ball_is_gone_and_a_potted_cue_ball_comes_back_1_s_later_for_the_next_player()
+	public void A_potted_ball_is_gone_and_a_potted_cue_ball_comes_back_1_s_later_for_the_next_player()
 	{
 		Run(TwoPlayers + "\n" + Done);
 		var potted = Run("trigger pocket ball_3");
@@ -71,7 +72,7 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void G9_game_over_names_the_winner_and_its_buttons_start_a_new_game_or_go_to_the_menu()
+	public void Game_over_names_the_winner_and_its_buttons_start_a_new_game_or_go_to_the_menu()
 	{
 		Run(TwoPlayers + "\n" + Done);
 		bool first = Controller.player1;
@@ -106,7 +107,7 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void G11_the_solo_clock_runs_after_placement_and_the_game_ends_when_all_are_potted_or_time_is_up()
+	public void The_solo_clock_runs_after_placement_and_the_game_ends_when_all_are_potted_or_time_is_up()
 	{
 		Run(Solo + "\nwait 2");
 		Assert.Equal(181, Controller.rem_time);
@@ -131,7 +132,7 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void G12_restrict_holds_the_height_cuts_speed_in_pockets_and_gates_its_sounds()
+	public void Restrict_holds_the_height_cuts_speed_in_pockets_and_gates_its_sounds()
 	{
 		Run(TwoPlayers);
 		Assert.DoesNotContain("sound: b2b", Run("collide ball_1 ball_2"));
@@ -157,7 +158,7 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void G13_the_audience_applauds_a_pot_and_goes_idle_at_the_next_aim()
+	public void The_audience_applauds_a_pot_and_goes_idle_at_the_next_aim()
 	{
 		Run(TwoPlayers + "\n" + Done + "\ntrigger pocket ball_3\nwait 0.1");
 		var audience = Engine.Objects.Where(g => g.name == "audience").Select(g => g.GetComponent<Animation>()).ToList();
@@ -168,7 +169,7 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void G14_the_sprite_shows_one_of_27_tiles_a_tenth_of_a_second_each()
+	public void The_sprite_shows_one_of_27_tiles_a_tenth_of_a_second_each()
 	{
 		Run(Solo + "\nwait 3");
 		var material = GameObject.Find("sprite").GetComponent<Renderer>().material;

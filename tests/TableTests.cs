@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs G1 to G5, G8 and G10: the scene play with Controller on the main camera and ball on the cue ball.
+// The scene play with Controller on the main camera and ball on the cue ball.
 public class TableTests : Game
 {
 	static string Shooter => Controller.player1 ? "Alexandri" : "Bob";
@@ -9,7 +9,7 @@ public class TableTests : Game
 	static Controller Table => Camera.main.GetComponent<Controller>();
 
 	[Fact]
-	public void G1_the_cue_ball_is_placed_by_drags_within_its_limits_and_done_starts_aiming()
+	public void The_cue_ball_is_placed_by_drags_within_its_limits_and_done_starts_aiming()
 	{
 		Assert.Contains("ad: Heyzap interstitial\nad: banner", Run(TwoPlayers));
 		Assert.Contains($"label \"{Shooter}: Place The CueBall...\"", Screen);
@@ -29,7 +29,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G2_drags_turn_the_view_about_the_cue_ball_and_raise_it_and_the_laser_ends_at_the_first_collider()
+	public void Drags_turn_the_view_about_the_cue_ball_and_raise_it_and_the_laser_ends_at_the_first_collider()
 	{
 		Run(TwoPlayers + "\n" + Done + "\nwait 0.1");
 		Assert.Equal(new Vector3(1, 20, -18), Table.lr.GetPosition(1), new Near());
@@ -56,7 +56,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G3_the_spin_pad_moves_the_dot_inside_it_and_done_sets_the_bounciness()
+	public void The_spin_pad_moves_the_dot_inside_it_and_done_sets_the_bounciness()
 	{
 		Run(TwoPlayers + "\n" + Done + "\ntap 60 600\ndrag 640 400 700 500 0.5");
 		Assert.Contains("texture dot (700, 450, 60, 60)", Screen);
@@ -71,7 +71,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G4_holding_hit_charges_the_power_and_the_cue_drives_the_cue_ball_along_the_aim()
+	public void Holding_hit_charges_the_power_and_the_cue_drives_the_cue_ball_along_the_aim()
 	{
 		Run(TwoPlayers + "\n" + Done);
 		bool first = Controller.player1;
@@ -90,7 +90,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G4_the_power_swings_back_down_after_5()
+	public void The_power_swings_back_down_after_5()
 	{
 		Run(TwoPlayers + "\n" + Done + "\npress 1216 736 0.9");
 		Assert.InRange(Controller.power, 0.5f, 0.9f);
@@ -98,7 +98,7 @@ public class TableTests : Game
 
 	// Each shot pots a ball, so the same player shoots again with a level one step lower.
 	[Fact]
-	public void G5_the_level_falls_with_each_shot_to_2800_and_chalk_resets_it()
+	public void The_level_falls_with_each_shot_to_2800_and_chalk_resets_it()
 	{
 		Run(TwoPlayers + "\n" + Done);
 		bool first = Controller.player1;
@@ -112,7 +112,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G8_escape_and_the_pause_button_pause_and_resume_restart_and_menu_do_what_they_say()
+	public void Escape_and_the_pause_button_pause_and_resume_restart_and_menu_do_what_they_say()
 	{
 		Run(TwoPlayers);
 		Assert.Contains("ad: AdMob interstitial", Run("key escape"));
@@ -132,7 +132,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G10_the_two_player_bar_shows_names_flags_balls_with_potted_ones_faded_and_the_shooter()
+	public void The_two_player_bar_shows_names_flags_balls_with_potted_ones_faded_and_the_shooter()
 	{
 		Run(TwoPlayers + "\n" + Done + "\ntrigger pocket ball_3\nwait 0.1");
 		foreach (var item in new[] { "label \"Alexandri\"", "label \"Bob\"", "texture bra (35, 0", "texture wal (1145, 0",
@@ -143,7 +143,7 @@ public class TableTests : Game
 	}
 
 	[Fact]
-	public void G2_in_the_editor_a_held_mouse_turns_the_view()
+	public void In_the_editor_a_held_mouse_turns_the_view()
 	{
 		Start(editor: true);
 		Run(TwoPlayers + "\n" + Done + "\npress 640 400 1");
